@@ -286,7 +286,7 @@ namespace Dorrorel
             string baseFull = Path.GetFullPath(folder);
             // The trailing separator stops a sibling that shares the prefix: with folder C:\a\b,
             // C:\a\bc\x.png would match 'C:\a\b' but not 'C:\a\b\'.
-            if (!baseFull.EndsWith(Path.DirectorySeparatorChar))
+            if (!baseFull.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
                 baseFull += Path.DirectorySeparatorChar;
             }

@@ -1,4 +1,5 @@
 using HtmlAgilityPack;
+using HtmlDocument = HtmlAgilityPack.HtmlDocument;
 using System.IO;
 using Microsoft.Web.WebView2.WinForms;
 using System.Net;
@@ -128,10 +129,10 @@ namespace Dorrorel
                       .AppendLine("<script>")
                       .AppendLine("function showOriginalImage(imageId) {")
                       .AppendLine("    console.log('showOriginalImage called with:', { imageId });")
-                      .AppendLine("    window.chrome.webview.postMessage(JSON.stringify({ action: 'showImage', id: imageId }));")
+                      .AppendLine("    window.chrome.webview.postMessage({ action: 'showImage', id: imageId });")
                       .AppendLine("}")
                       .AppendLine("function loadOlderMessages() {")
-                      .AppendLine("    window.chrome.webview.postMessage(JSON.stringify({ action: 'loadOlderMessages' }));")
+                      .AppendLine("    window.chrome.webview.postMessage({ action: 'loadOlderMessages' });")
                       .AppendLine("}")
                       .AppendLine("</script>")
                       .AppendLine("</head>")

@@ -47,8 +47,7 @@ namespace Dorrorel
         /// </summary>
         private async void InitializeWebView2()
         {
-            webBrowser = new WebView2();
-            Controls.Add(webBrowser);
+            webBrowser = webView22;
             await webBrowser.EnsureCoreWebView2Async(null);
 
             // GetFullPath resolves against the process's current directory, not the executable's

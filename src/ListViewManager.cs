@@ -13,13 +13,42 @@ namespace Dorrorel
     /// Fills a ListView with pending requests followed by accepted entries, for either friends or
     /// family, with icons keyed per name.
     /// </summary>
-    public class ListViewManager1
+    public class ListViewManager
     {
         private WorldSearchConsole worldSearchConsoleInstance;
+        private ListView familyListView;
+        private ListView friendsListView;
+        private ListView activeATMListView;
+        private string userName;
 
-        public ListViewManager1(WorldSearchConsole worldSearchConsoleInstance)
+        public ListViewManager(WorldSearchConsole worldSearchConsoleInstance)
         {
             this.worldSearchConsoleInstance = worldSearchConsoleInstance;
+        }
+
+        public ListViewManager(ListView familyListView, ListView friendsListView, ListView activeATMListView)
+        {
+            this.familyListView = familyListView;
+            this.friendsListView = friendsListView;
+            this.activeATMListView = activeATMListView;
+        }
+
+        /// <summary>
+        /// Reloads both lists for the user they were last loaded for.
+        /// </summary>
+        public void LoadFriendAndFamilyNames()
+        {
+            LoadFriendsAndRequests(friendsListView, userName);
+            LoadFamilyAndRequests(familyListView, userName);
+        }
+
+        /// <summary>
+        /// Shows the open conversation in the strip above the chat.
+        /// </summary>
+        public void UpdateYouGotMailStatus(string recipient, string userName)
+        {
+            activeATMListView.Items.Clear();
+            activeATMListView.Items.Add(new ListViewItem(recipient) { Name = recipient, Tag = userName });
         }
 
         /// <summary>
@@ -40,15 +69,17 @@ namespace Dorrorel
         }
 
         /// <summary>
-        /// Replaces the contents of friendsListView with friend requests, then friends, for
-        /// userName.
+        /// Replaces the contents of friendsListView with friend requests, requests the user sent,
+        /// then friends, for userName.
         /// </summary>
         public async Task LoadFriendsAndRequests(ListView friendsListView, string userName)
         {
+            this.userName = userName;
             try
             {
                 string friendsPhpUrl = "https://www.gameportal.example/FriendList.php";
                 string friendRequestsPhpUrl = "https://www.gameportal.example/GetFriendRequest.php";
+                string outgoingRequestsPhpUrl = "https://www.gameportal.example/GetOutgoingRequest.php";
                 var friendRequestImage = Resources.FriendRequest;
 
                 // A fresh ImageList on every call, shared by requests and friends. Keys from both
@@ -65,6 +96,7 @@ namespace Dorrorel
                 // Requests are fetched first and collected apart, so they end up above the friends
                 // in the list.
                 await LoadFriendRequests(friendRequestItems, userName, friendRequestsPhpUrl, imageList, friendRequestImage);
+                await LoadFriendRequests(friendRequestItems, userName, outgoingRequestsPhpUrl, imageList, friendRequestImage, "OutgoingRequest_");
 
                 var friendItems = await LoadFriends(userName, friendsPhpUrl, imageList);
 
@@ -83,9 +115,9 @@ namespace Dorrorel
 
         /// <summary>
         /// Posts userName as the form field "UserName" and appends one item per request to items,
-        /// all sharing the request icon.
+        /// all sharing the request icon. The prefix tells World's click handler what the item is.
         /// </summary>
-        public async Task LoadFriendRequests(List<ListViewItem> items, string userName, string phpUrl, ImageList imageList, Image friendRequestImage)
+        public async Task LoadFriendRequests(List<ListViewItem> items, string userName, string phpUrl, ImageList imageList, Image friendRequestImage, string prefix = "FriendRequest_")
         {
             var postData = new List<KeyValuePair<string, string>>
             {
@@ -101,12 +133,13 @@ namespace Dorrorel
 
             foreach (var friendRequest in friendRequests)
             {
-                string uniqueKey = "FriendRequest_" + friendRequest.Name;
+                string uniqueKey = prefix + friendRequest.Name;
 
                 ListViewItem friendRequestItem = new ListViewItem
                 {
                     Text = friendRequest.Name,
-                    Tag = friendRequest.Name,
+                    Name = friendRequest.Name,
+                    Tag = uniqueKey,
                     ImageKey = uniqueKey
                 };
 
@@ -123,8 +156,8 @@ namespace Dorrorel
         }
 
         /// <summary>
-        /// Builds one item per friend, using the decoded avatar or the stock picture. Tag holds the
-        /// name for later lookups.
+        /// Builds one item per friend, using the decoded avatar or the stock picture. Name holds the
+        /// name for later lookups, Tag the prefixed key.
         /// </summary>
         public async Task<List<ListViewItem>> LoadFriends(string userName, string phpUrl, ImageList imageList)
         {
@@ -147,7 +180,8 @@ namespace Dorrorel
                 ListViewItem friendItem = new ListViewItem
                 {
                     Text = friend.Name,
-                    Tag = friend.Name,
+                    Name = friend.Name,
+                    Tag = uniqueKey,
                     ImageKey = uniqueKey
                 };
 
@@ -203,11 +237,13 @@ namespace Dorrorel
         /// </summary>
         public async Task LoadFamilyAndRequests(ListView familyListView, string userName)
         {
+            this.userName = userName;
             try
             {
                 Console.WriteLine("Starting LoadFamilyAndRequests method.");
                 string familyPhpUrl = "https://www.gameportal.example/FamilyList.php";
                 string familyRequestsPhpUrl = "https://www.gameportal.example/GetFamilyRequest.php";
+                string outgoingFamilyRequestsPhpUrl = "https://www.gameportal.example/GetOutgoingFamilyRequest.php";
                 // Family requests reuse the friend-request icon.
                 var familyRequestImage = Resources.FriendRequest;
 
@@ -221,6 +257,7 @@ namespace Dorrorel
 
                 var familyRequestItems = new List<ListViewItem>();
                 await LoadFamilyRequests(familyRequestItems, userName, familyRequestsPhpUrl, imageList, familyRequestImage);
+                await LoadFamilyRequests(familyRequestItems, userName, outgoingFamilyRequestsPhpUrl, imageList, familyRequestImage, "OutgoingFamilyRequest_");
 
                 var familyItems = await LoadFamily(userName, familyPhpUrl, imageList);
 
@@ -238,7 +275,7 @@ namespace Dorrorel
         /// <summary>
         /// Rows are read as FriendRequest because only Name is used.
         /// </summary>
-        public async Task LoadFamilyRequests(List<ListViewItem> items, string userName, string phpUrl, ImageList imageList, Image familyRequestImage)
+        public async Task LoadFamilyRequests(List<ListViewItem> items, string userName, string phpUrl, ImageList imageList, Image familyRequestImage, string prefix = "FamilyRequest_")
         {
             var postData = new List<KeyValuePair<string, string>>
             {
@@ -254,12 +291,13 @@ namespace Dorrorel
             {
                 // The "FamilyRequest_" prefix keeps this key apart from "FamilyMember_" keys in
                 // the shared ImageList.
-                string uniqueKey = "FamilyRequest_" + familyRequest.Name;
+                string uniqueKey = prefix + familyRequest.Name;
 
                 ListViewItem familyRequestItem = new ListViewItem
                 {
                     Text = familyRequest.Name,
-                    Tag = familyRequest.Name,
+                    Name = familyRequest.Name,
+                    Tag = uniqueKey,
                     ImageKey = uniqueKey
                 };
 
@@ -296,7 +334,8 @@ namespace Dorrorel
                 ListViewItem memberItem = new ListViewItem
                 {
                     Text = member.Name,
-                    Tag = member.Name,
+                    Name = member.Name,
+                    Tag = uniqueKey,
                     ImageKey = uniqueKey
                 };
 
