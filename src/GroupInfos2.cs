@@ -347,6 +347,8 @@ namespace Dorrorel
 					if (bannerData != null)
 					{
 						await UploadImage("https://www.groupportal.example/GroupBannerUpload.php", bannerData, "banner");
+						// BannerLoad reads the encrypted cache first, so it gets the new banner.
+						File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CachedMessages", currentGroupName, "Banners", currentGroupName + ".enc"), EncryptImage(bannerData));
 					}
 					this.Close();
 					Groups groupsForm = new Groups(userName, groupName);

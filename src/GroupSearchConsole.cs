@@ -675,6 +675,7 @@ namespace Dorrorel
                 if (isSuccess)
                 {
                     MessageBox.Show($"User '{userName}' successfully removed from group '{groupName}'.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    ReloadListView();
                 }
                 else
                 {

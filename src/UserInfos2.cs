@@ -156,6 +156,8 @@ namespace Dorrorel
                             {
                                 UserPicBox.Image = Image.FromStream(msDisplay);
                             }
+                            // Every loader reads the encrypted cache first, so it gets the new picture.
+                            System.IO.File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CachedMessages", "ProfilImage", UserNameTEXT.Text, UserNameTEXT.Text + ".enc"), EncryptImage(imageData));
                         }
                         else
                         {
@@ -233,6 +235,7 @@ namespace Dorrorel
                             {
                                 Banner.Image = Image.FromStream(msDisplay);
                             }
+                            System.IO.File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CachedMessages", "Banners", UserNameTEXT.Text, UserNameTEXT.Text + ".enc"), EncryptImage(imageData));
                         }
                         else
                         {

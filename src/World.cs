@@ -59,6 +59,10 @@ namespace Dorrorel
 
             FriendsListView.MouseClick += FriendsListView2_MouseClick; // Event handler for mouse click
             FamilyListView.MouseClick += FamilyListView2_MouseClick;
+            FriendsListView.ContextMenuStrip = new ContextMenuStrip();
+            FriendsListView.ContextMenuStrip.Items.Add("Delete friend", null, DeleteFriend_Click);
+            FamilyListView.ContextMenuStrip = new ContextMenuStrip();
+            FamilyListView.ContextMenuStrip.Items.Add("Delete family member", null, DeleteFamilyMember_Click);
             ProgressBar.Style = ProgressBarStyle.Marquee;
             ProgressBar.MarqueeAnimationSpeed = 30;
             ProgressBar.Visible = false; // Hide it initially

@@ -1,7 +1,7 @@
 // Stand-in for the messenger's PHP backend, which cannot be had. It serves every path the client
 // calls (shared/endpoints.md) on one host, keeps users, friends, requests, messages, pictures,
 // profiles and groups in memory, and reads the users to log in as from seed.json.
-// Usage: DorrorelServer <certificate.pem> <key.pem> [port]  (listens on 127.0.0.1, default 443)
+// Usage: DorrorelServer <certificate.pem> <key.pem> [seed.json]  (listens on 127.0.0.1:443)
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.Json;
@@ -9,12 +9,11 @@ using System.Text.RegularExpressions;
 
 var builder = WebApplication.CreateBuilder();
 builder.Logging.ClearProviders();
-int port = args.Length > 2 ? int.Parse(args[2]) : 443;
 var certificate = X509Certificate2.CreateFromPemFile(args[0], args[1]);
-builder.WebHost.ConfigureKestrel(options => options.Listen(IPAddress.Loopback, port, listen => listen.UseHttps(certificate)));
+builder.WebHost.ConfigureKestrel(options => options.Listen(IPAddress.Loopback, 443, listen => listen.UseHttps(certificate)));
 var app = builder.Build();
 
-var store = new Store(Path.Combine(AppContext.BaseDirectory, "seed.json"));
+var store = new Store(args.Length > 2 ? args[2] : Path.Combine(AppContext.BaseDirectory, "seed.json"));
 var gate = new object();
 
 IResult Text(string body) => Results.Text(body, "text/plain");
