@@ -130,6 +130,12 @@ namespace Dorrorel.Tests
         /// <summary>Runs an event handler of the form as a click on its control does.</summary>
         public static void Click(object form, string handler) => Call(form, handler, form, EventArgs.Empty);
 
+        public static async Task<string> PostJson(string path, object value)
+        {
+            var content = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(value), System.Text.Encoding.UTF8, "application/json");
+            return await (await Server.PostAsync("https://www.groupportal.example/" + path, content)).Content.ReadAsStringAsync();
+        }
+
         /// <summary>Sends a form post to the server stand-in, as a second client would.</summary>
         public static async Task<string> Post(string path, params string[] fields)
         {
