@@ -4,7 +4,7 @@
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
 dotnet build "$here/Server/Server.csproj" -v q -nologo >&2
-dotnet "$here/Server/bin/Debug/net10.0/DorrorelServer.dll" "$here/certs/server.pem" "$here/certs/server.key" "$@" >&2 &
+dotnet "$here/Server/bin/Debug/net10.0/DorrorelServer.dll" /var/lib/dorrorel-stand-in/server.pem /var/lib/dorrorel-stand-in/server.key "$@" >&2 &
 pid=$!
 for i in $(seq 60); do
   kill -0 $pid 2>/dev/null || { echo "The server stand-in stopped (is port 443 in use?)." >&2; exit 1; }

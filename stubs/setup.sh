@@ -2,10 +2,9 @@
 # Stand-in setup, run as root: points the client's seven server host names at the local server
 # stand-in (stubs/Server). Makes a local CA and a server certificate for the host names, makes
 # the system and Mono trust the CA, and maps the names to 127.0.0.1 in /etc/hosts.
-# Idempotent: a second run keeps the certificates it made.
+# Idempotent: the certificates are made once per machine, in /var/lib/dorrorel-stand-in.
 set -euo pipefail
-here="$(cd "$(dirname "$0")" && pwd)"
-certs="$here/certs"
+certs=/var/lib/dorrorel-stand-in
 hosts="chat-server.example messenger-server.example groupportal.example groupservice.example groupchat.example gameportal.example profile-hub.example"
 mkdir -p "$certs"
 
@@ -24,6 +23,7 @@ fi
 # Debian's ca-certificates-mono hook copies the system's CAs into Mono's store.
 cp "$certs/ca.pem" /usr/local/share/ca-certificates/dorrorel-stand-in-ca.crt
 update-ca-certificates >/dev/null 2>&1 || update-ca-certificates
+cert-sync --quiet /etc/ssl/certs/ca-certificates.crt
 
 line="127.0.0.1"
 for h in $hosts; do line="$line $h www.$h"; done
