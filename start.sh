@@ -8,4 +8,4 @@ dotnet build src/Dorrorel.csproj -v q -nologo
 server=$(bash stubs/server.sh)
 trap 'kill $server' EXIT
 cd src/bin/Debug/net48
-if [ -n "${DISPLAY:-}" ]; then mono Dorrorel.exe; else xvfb-run -a -s "-screen 0 1400x1000x24" mono Dorrorel.exe; fi
+if [ -n "${DISPLAY:-}" ]; then mono Dorrorel.exe; else xvfb-run -a -s "-screen 0 1600x1200x24" mono Dorrorel.exe; fi

@@ -23,7 +23,6 @@ namespace Dorrorel
             {
                 Text = message,
                 AutoSize = true,
-                MaximumSize = new Size(400, 0),
                 ForeColor = Color.White,
                 Location = new Point(140, 40)
             };
