@@ -28,6 +28,15 @@ namespace Dorrorel.Tests
         }
 
         [Fact]
+        public void GroupMembersAreReadAsNamesOrAsObjectsHoldingTheName()
+        {
+            var settings = new Newtonsoft.Json.JsonSerializerSettings();
+            settings.Converters.Add(new MemberResponseConverter("member"));
+            var data = Newtonsoft.Json.JsonConvert.DeserializeObject<Groups.Data>("{\"groups\":[{\"GroupName\":\"A\",\"Members\":[\"ann\",{\"member\":\"ben\"}]}]}", settings);
+            Assert.Equal(new[] { "ann", "ben" }, data.Groups.Single().Members);
+        }
+
+        [Fact]
         public void AGroupIsCreatedAndGetsCategories()
         {
             Ui.Run(async () =>
