@@ -899,6 +899,7 @@ namespace Dorrorel
                 }
 
                 List<JObject> newMessages = new List<JObject>();
+                Dictionary<string, List<string>> thumbnailsToDownload = new Dictionary<string, List<string>>();
 
                 // Process messages and check for duplicates
                 foreach (JToken message in messages)
@@ -910,12 +911,21 @@ namespace Dorrorel
                     {
                         savedMessageIds.Add(messageId); // Add to the saved IDs set
                         newMessages.Add(messageObj);    // Add to new messages list
+
+                        var imageIds = messageObj["ImageIDs"]?.ToObject<List<string>>();
+                        if (imageIds != null && imageIds.Count > 0)
+                        {
+                            thumbnailsToDownload[messageId] = imageIds;
+                        }
                     }
                     else
                     {
                         Console.WriteLine($"Skipping message ID {messageId}: already exists.");
                     }
                 }
+
+                // Download thumbnails for new messages
+                await DownloadThumbnails(thumbnailsToDownload, selectedRecipient);
 
                 // Render the new messages
                 await messageRenderer.RenderMessages(newMessages, selectedRecipient);

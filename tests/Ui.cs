@@ -28,9 +28,9 @@ namespace Dorrorel.Tests
 
         static Ui()
         {
-            foreach (string folder in new[] { "CachedMessages", "Temp" })
+            // Pictures of messages are kept under the temp folder too, by server ids that restart with the server.
+            foreach (string path in new[] { "CachedMessages", "Temp", Path.Combine(Path.GetTempPath(), "Images") }.Select(folder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder)))
             {
-                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
                 if (Directory.Exists(path)) Directory.Delete(path, true);
             }
             var thread = new Thread(() =>

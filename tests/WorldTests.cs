@@ -30,7 +30,8 @@ namespace Dorrorel.Tests
             await Ui.Post("AcceptRequest.php", "UserName", friend, "FriendName", user);
         }
 
-        private static async Task<string> SendAs(string sender, string receiver, string text)
+        /// <summary>Sends as the client does; with a picture, as the part images[0] for the text's [IMAGE_ID_0].</summary>
+        private static async Task<string> SendAs(string sender, string receiver, string text, string picture = null)
         {
             var content = new MultipartFormDataContent
             {
@@ -39,6 +40,7 @@ namespace Dorrorel.Tests
                 { new StringContent(text), "MessageText" },
                 { new StringContent(DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")), "Timestamp" }
             };
+            if (picture != null) content.Add(new ByteArrayContent(File.ReadAllBytes(picture)), "images[0]", "0.png");
             return await (await Ui.Server.PostAsync("https://www.chat-server.example/SendMessage.php", content)).Content.ReadAsStringAsync();
         }
 
@@ -179,8 +181,9 @@ namespace Dorrorel.Tests
                 Ui.Call(world, "HandleListViewClick", friends.Items["max"]);
                 await Ui.Until(() => chat.Text.Contains("First"), "conversation shown");
 
-                await SendAs("max", "lou", "Polled");
+                await SendAs("max", "lou", "Polled [IMAGE_ID_0] picture", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Emojis", "Smileys", "Smileys1.png"));
                 await Ui.Until(() => chat.Text.Contains("Polled"), "new message polled", 12);
+                Assert.Contains("Polled [picture] picture", chat.Text);
             });
         }
 
