@@ -29,7 +29,8 @@ namespace Dorrorel.Tests
         static Ui()
         {
             // Pictures of messages are kept under the temp folder too, by server ids that restart with the server.
-            foreach (string path in new[] { "CachedMessages", "Temp", Path.Combine(Path.GetTempPath(), "Images") }.Select(folder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder)))
+            string program = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (string path in new[] { Path.Combine(program, "CachedMessages"), Path.Combine(program, "Temp"), Path.Combine(Path.GetTempPath(), "Images") })
             {
                 if (Directory.Exists(path)) Directory.Delete(path, true);
             }
