@@ -110,8 +110,9 @@ namespace Dorrorel
 					byte[] decodedBytes = Convert.FromBase64String(base64String);
 
 					using (MemoryStream ms = new MemoryStream(decodedBytes))
+					using (Image image = Image.FromStream(ms))
 					{
-						GroupPicBox.Image = Image.FromStream(ms);
+						GroupPicBox.Image = new Bitmap(image);
 					}
 				}
 			}
@@ -130,8 +131,15 @@ namespace Dorrorel
 
 			if (File.Exists(imageFilePath))
 			{
-
-				LoadEncryptedBanner(imageFilePath);
+				try
+				{
+					LoadEncryptedBanner(imageFilePath);
+				}
+				catch (Exception)
+				{
+					// A cache that cannot be read (corrupt, or written under another password) is fetched again.
+					await DownloadAndSaveBanner(phpUrl, groupName, imageFilePath);
+				}
 			}
 			else
 			{
@@ -162,8 +170,9 @@ namespace Dorrorel
 					string encryptedBanner = EncryptImage(decodedBytes);
 					File.WriteAllText(imageFilePath, encryptedBanner);
 					using (MemoryStream ms = new MemoryStream(decodedBytes))
+					using (Image image = Image.FromStream(ms))
 					{
-						GroupBannerPicBox.Image = Image.FromStream(ms);
+						GroupBannerPicBox.Image = new Bitmap(image);
 					}
 				}
 				else
@@ -187,8 +196,14 @@ namespace Dorrorel
 
 			if (File.Exists(imageFilePath))
 			{
-
-				LoadEncryptedProfileImage(imageFilePath);
+				try
+				{
+					LoadEncryptedProfileImage(imageFilePath);
+				}
+				catch (Exception)
+				{
+					await DownloadAndSaveProfileImage(phpUrl, name, imageFilePath);
+				}
 			}
 			else
 			{
@@ -314,50 +329,59 @@ namespace Dorrorel
 
 			string currentGroupName = GroupNameTextBox.Text;
 
-			// Verwende currentGroupName anstelle von groupName
-			using (var client = new HttpClient())
+			try
 			{
-				var values = new Dictionary<string, string>
-		{
-			{ "GroupName", currentGroupName },
-			{ "Provenance", ProvenanceTextBox.Text },
-			{ "MultiCulti", MultiCultiCheckBox.Checked ? "1" : "0" },
-			{ "SpokenLanguage", SpokenLanguageTextBox.Text },
-			{ "FoundingIdea", FoundingIdeaTextBox.Text },
-			{ "GroupSlogan", GroupSloganTextBox.Text },
-			{ "DateOfFoundation", GroupDateTimePicker.Value.ToString("yyyy-MM-dd") },
-			{ "AboutTheGroup", AboutTheGroupTextBox.Text },
-			{ "Privat", privatValue.ToString() },
-			{ "Founder", userName }
-		};
-
-				var content = new StringContent(JsonConvert.SerializeObject(values), Encoding.UTF8, "application/json");
-				string url = "https://www.groupportal.example/GroupList.php";
-				var response = await client.PostAsync(url, content);
-
-				string responseString = await response.Content.ReadAsStringAsync();
-				if (responseString.Contains("success"))
+				// Verwende currentGroupName anstelle von groupName
+				using (var client = new HttpClient())
 				{
-					CustomMessageBox.Show("Group successfully added to the database. Congratulations on your new group.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
-					if (imageData != null)
-					{
-						await UploadImage("https://www.groupportal.example/GroupSaveImage.php", imageData, "image");
-					}
+					var values = new Dictionary<string, string>
+			{
+				{ "GroupName", currentGroupName },
+				{ "Provenance", ProvenanceTextBox.Text },
+				{ "MultiCulti", MultiCultiCheckBox.Checked ? "1" : "0" },
+				{ "SpokenLanguage", SpokenLanguageTextBox.Text },
+				{ "FoundingIdea", FoundingIdeaTextBox.Text },
+				{ "GroupSlogan", GroupSloganTextBox.Text },
+				{ "DateOfFoundation", GroupDateTimePicker.Value.ToString("yyyy-MM-dd") },
+				{ "AboutTheGroup", AboutTheGroupTextBox.Text },
+				{ "Privat", privatValue.ToString() },
+				{ "Founder", userName }
+			};
 
-					if (bannerData != null)
+					var content = new StringContent(JsonConvert.SerializeObject(values), Encoding.UTF8, "application/json");
+					string url = "https://www.groupportal.example/GroupList.php";
+					var response = await client.PostAsync(url, content);
+
+					string responseString = await response.Content.ReadAsStringAsync();
+					if (responseString.Contains("success"))
 					{
-						await UploadImage("https://www.groupportal.example/GroupBannerUpload.php", bannerData, "banner");
-						// BannerLoad reads the encrypted cache first, so it gets the new banner.
-						File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CachedMessages", currentGroupName, "Banners", currentGroupName + ".enc"), EncryptImage(bannerData));
+						CustomMessageBox.Show("Group successfully added to the database. Congratulations on your new group.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
+						if (imageData != null)
+						{
+							await UploadImage("https://www.groupportal.example/GroupSaveImage.php", imageData, "image");
+						}
+
+						if (bannerData != null)
+						{
+							await UploadImage("https://www.groupportal.example/GroupBannerUpload.php", bannerData, "banner");
+							// BannerLoad reads the encrypted cache first, so it gets the new banner.
+							string bannerFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CachedMessages", currentGroupName, "Banners");
+							EnsureDirectoryExists(bannerFolder);
+							File.WriteAllText(Path.Combine(bannerFolder, currentGroupName + ".enc"), EncryptImage(bannerData));
+						}
+						this.Close();
+						Groups groupsForm = new Groups(userName, groupName);
+						groupsForm.Show();
 					}
-					this.Close();
-					Groups groupsForm = new Groups(userName, groupName);
-					groupsForm.Show();
+					else
+					{
+						CustomMessageBox.Show("Failed to add group to the database. Please try again later.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
+					}
 				}
-				else
-				{
-					CustomMessageBox.Show("Failed to add group to the database. Please try again later.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
-				}
+			}
+			catch (Exception ex)
+			{
+				CustomMessageBox.Show("Failed to add group to the database: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
@@ -491,10 +515,12 @@ namespace Dorrorel
 				Image originalImage = Image.FromFile(imagePath);
 
 				Image resizedImage = ResizeImage(originalImage, 100, 100);
+				originalImage.Dispose();
 
 				using (var ms = new MemoryStream())
 				{
 					resizedImage.Save(ms, ImageFormat.Jpeg);
+					resizedImage.Dispose();
 					imageData = ms.ToArray();
 
 					if (imageData.Length > 65536)
@@ -505,8 +531,9 @@ namespace Dorrorel
 					else
 					{
 						using (MemoryStream imageMemoryStream = new MemoryStream(imageData))
+						using (Image image = Image.FromStream(imageMemoryStream))
 						{
-							GroupPicBox.Image = Image.FromStream(imageMemoryStream);
+							GroupPicBox.Image = new Bitmap(image);
 						}
 					}
 				}
@@ -525,10 +552,12 @@ namespace Dorrorel
 				Image originalImage = Image.FromFile(imagePath);
 
 				Image resizedImage = ResizeImage(originalImage, 700, 300);
+				originalImage.Dispose();
 
 				using (var ms = new MemoryStream())
 				{
 					resizedImage.Save(ms, ImageFormat.Jpeg);
+					resizedImage.Dispose();
 					bannerData = ms.ToArray();
 
 					if (bannerData.Length > 65536)
@@ -539,8 +568,9 @@ namespace Dorrorel
 					else
 					{
 						using (MemoryStream imageMemoryStream = new MemoryStream(bannerData))
+						using (Image image = Image.FromStream(imageMemoryStream))
 						{
-							GroupBannerPicBox.Image = Image.FromStream(imageMemoryStream);
+							GroupBannerPicBox.Image = new Bitmap(image);
 						}
 					}
 				}
@@ -612,8 +642,9 @@ namespace Dorrorel
 			byte[] decodedBytes = DecryptImage(encryptedImage);
 
 			using (MemoryStream ms = new MemoryStream(decodedBytes))
+			using (Image image = Image.FromStream(ms))
 			{
-				GroupBannerPicBox.Image = Image.FromStream(ms);
+				GroupBannerPicBox.Image = new Bitmap(image);
 			}
 		}
 

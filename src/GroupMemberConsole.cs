@@ -48,6 +48,7 @@ namespace Dorrorel
         {
             InitializeComponent();
             this.userName = userName;
+            this.groupName = groupName;
 
 
             groups = new List<Group>();
@@ -125,18 +126,18 @@ namespace Dorrorel
                 {
                     string selectedGroupName = selectedNode.Text;
                     await LoadBanner(selectedGroupName);
-                    ShowAdditionalDetails(selectedGroupName);
+                    await ShowAdditionalDetails(selectedGroupName);
                 }
             }
         }
 
-        private void GroupsListView_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
+        private async void GroupsListView_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
         {
             if (e.IsSelected)
             {
                 string selectedGroupName = e.Item.Text;
                 LoadBanner(selectedGroupName);
-                ShowAdditionalDetails(selectedGroupName);
+                await ShowAdditionalDetails(selectedGroupName);
             }
         }
 
@@ -158,12 +159,12 @@ namespace Dorrorel
 
 
 
-        private void SearchResultsListView_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
+        private async void SearchResultsListView_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
         {
             if (e.IsSelected)
             {
                 string selectedUserName = e.Item.Text;
-                ShowAdditionalDetailsMembers(selectedUserName);
+                await ShowAdditionalDetailsMembers(selectedUserName);
             }
         }
 
@@ -217,8 +218,9 @@ namespace Dorrorel
             {
                 byte[] imageBytes = Convert.FromBase64String(base64Image);
                 using (MemoryStream ms = new MemoryStream(imageBytes))
+                using (Image image = Image.FromStream(ms))
                 {
-                    return Image.FromStream(ms);
+                    return new Bitmap(image);
                 }
             }
             catch (Exception ex)
@@ -274,6 +276,7 @@ namespace Dorrorel
         private void DisplaySearchResults(List<WorldSearchConsole.UserInfo> results)
         {
             SearchResultsListView.Items.Clear();
+            SearchResultsListView.SmallImageList?.Images.Clear();
 
             if (SearchResultsListView.SmallImageList == null)
             {
@@ -347,7 +350,7 @@ namespace Dorrorel
 
 
 
-        private void ShowAdditionalDetails(string selectedGroupName)
+        private async Task ShowAdditionalDetails(string selectedGroupName)
         {
             try
             {
@@ -358,11 +361,11 @@ namespace Dorrorel
         };
                 var content = new FormUrlEncodedContent(requestData);
 
-                var response = httpClient.PostAsync(apiUrl, content).Result;
+                var response = await httpClient.PostAsync(apiUrl, content);
 
                 if (response.IsSuccessStatusCode)
                 {
-                    string responseJson = response.Content.ReadAsStringAsync().Result;
+                    string responseJson = await response.Content.ReadAsStringAsync();
 
                     var jsonResponse = JsonConvert.DeserializeObject<Dictionary<string, string>>(responseJson);
 
@@ -393,7 +396,7 @@ namespace Dorrorel
 
         // Function to handle the search button click
 
-        private void Search_Click(object sender, EventArgs e)
+        private async void Search_Click(object sender, EventArgs e)
         {
             if (SearchResultsListView == null || ListViewMemberResultsDetails == null || SearchTextBox == null)
             {
@@ -428,37 +431,44 @@ namespace Dorrorel
 
             string[] searchTerms = searchText.Split(new char[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
 
-            foreach (var term in searchTerms)
+            try
             {
-                var processedTerm = term.Replace(" ", "+");
-
-                string apiUrl = $"{searchApiUrl}?search={processedTerm}&username={Uri.EscapeDataString(userName)}";
-                var response = httpClient.GetAsync(apiUrl).Result;
-
-                if (response.IsSuccessStatusCode)
+                foreach (var term in searchTerms)
                 {
-                    string responseJson = response.Content.ReadAsStringAsync().Result.Trim();
+                    var processedTerm = term.Replace(" ", "+");
 
-                    try
-                    {
-                        var jsonResponse = JsonConvert.DeserializeObject<Dictionary<string, object>>(responseJson);
+                    string apiUrl = $"{searchApiUrl}?search={processedTerm}&username={Uri.EscapeDataString(userName)}";
+                    var response = await httpClient.GetAsync(apiUrl);
 
-                        if (jsonResponse["status"].ToString() == "success")
-                        {
-                            var results = JsonConvert.DeserializeObject<List<WorldSearchConsole.UserInfo>>(jsonResponse["data"].ToString());
-                            DisplaySearchResults(results);
-                        }
-                        else
-                        {
-                            string message = jsonResponse.ContainsKey("message") ? jsonResponse["message"].ToString() : $"Nothing found for: {term}";
-                            CustomMessageBox.Show($"{message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
-                        }
-                    }
-                    catch (JsonReaderException ex)
+                    if (response.IsSuccessStatusCode)
                     {
-                        CustomMessageBox.Show($"Error while processing server response: {ex.Message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
+                        string responseJson = (await response.Content.ReadAsStringAsync()).Trim();
+
+                        try
+                        {
+                            var jsonResponse = JsonConvert.DeserializeObject<Dictionary<string, object>>(responseJson);
+
+                            if (jsonResponse["status"].ToString() == "success")
+                            {
+                                var results = JsonConvert.DeserializeObject<List<WorldSearchConsole.UserInfo>>(jsonResponse["data"].ToString());
+                                DisplaySearchResults(results);
+                            }
+                            else
+                            {
+                                string message = jsonResponse.ContainsKey("message") ? jsonResponse["message"].ToString() : $"Nothing found for: {term}";
+                                CustomMessageBox.Show($"{message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
+                            }
+                        }
+                        catch (JsonReaderException ex)
+                        {
+                            CustomMessageBox.Show($"Error while processing server response: {ex.Message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
+                        }
                     }
                 }
+            }
+            catch (Exception ex)
+            {
+                CustomMessageBox.Show($"Error while processing server response: {ex.Message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
             }
         }
 
@@ -472,7 +482,7 @@ namespace Dorrorel
         {
             try
             {
-                string response = await httpClient.GetStringAsync("https://www.groupportal.example/GetGroups.php?userName=" + userName);
+                string response = await httpClient.GetStringAsync("https://www.groupportal.example/GetGroups.php?userName=" + Uri.EscapeDataString(userName));
                 var converterKey = "member";
 
                 JsonSerializerSettings settings = new JsonSerializerSettings();
@@ -491,7 +501,7 @@ namespace Dorrorel
 
 
 
-        private void ShowAdditionalDetailsMembers(string selectedUserName)
+        private async Task ShowAdditionalDetailsMembers(string selectedUserName)
         {
             try
             {
@@ -502,11 +512,11 @@ namespace Dorrorel
         };
                 var content = new FormUrlEncodedContent(requestData);
 
-                var response = httpClient.PostAsync(apiUrl, content).Result;
+                var response = await httpClient.PostAsync(apiUrl, content);
 
                 if (response.IsSuccessStatusCode)
                 {
-                    string responseJson = response.Content.ReadAsStringAsync().Result;
+                    string responseJson = await response.Content.ReadAsStringAsync();
 
                     var jsonResponse = JsonConvert.DeserializeObject<Dictionary<string, string>>(responseJson);
 
@@ -621,8 +631,9 @@ namespace Dorrorel
                     byte[] decodedBytes = Convert.FromBase64String(responseString);
 
                     using (MemoryStream ms = new MemoryStream(decodedBytes))
+                    using (Image image = Image.FromStream(ms))
                     {
-                        BannerBox.Image = Image.FromStream(ms);
+                        BannerBox.Image = new Bitmap(image);
                     }
                 }
             }
@@ -654,8 +665,9 @@ namespace Dorrorel
                     byte[] decodedBytes = Convert.FromBase64String(responseString);
 
                     using (MemoryStream ms = new MemoryStream(decodedBytes))
+                    using (Image image = Image.FromStream(ms))
                     {
-                        BannerBox2.Image = Image.FromStream(ms);
+                        BannerBox2.Image = new Bitmap(image);
                     }
                 }
             }
@@ -696,35 +708,35 @@ namespace Dorrorel
             string json = JsonConvert.SerializeObject(checkData);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
 
-            var checkResponse = await httpClient.PostAsync(checkMembershipUrl, content);
-
-            if (checkResponse.IsSuccessStatusCode)
-            {
-                var checkResult = await checkResponse.Content.ReadAsStringAsync();
-
-                var responseObj = JsonConvert.DeserializeObject<Dictionary<string, string>>(checkResult);
-                if (responseObj["status"] == "Member" || responseObj["status"] == "Admin" || responseObj["status"] == "Founder")
-                {
-                    MessageBox.Show("Is already a member of the group.");
-                    return; // Beende die Funktion, wenn der Nutzer bereits ein Mitglied ist
-                }
-            }
-            else
-            {
-                MessageBox.Show("Error checking membership status.");
-                return;
-            }
-
-            // Einladung senden, wenn der Nutzer noch kein Mitglied ist
-            string inviteUrl = "https://www.groupportal.example/AddGroupInvite.php";
-            NameValueCollection postData = new NameValueCollection
-    {
-        { "username", selectedUser },
-        { "group", selectedGroup }
-    };
-
             try
             {
+                var checkResponse = await httpClient.PostAsync(checkMembershipUrl, content);
+
+                if (checkResponse.IsSuccessStatusCode)
+                {
+                    var checkResult = await checkResponse.Content.ReadAsStringAsync();
+
+                    var responseObj = JsonConvert.DeserializeObject<Dictionary<string, string>>(checkResult);
+                    if (responseObj["status"] == "Member" || responseObj["status"] == "Admin" || responseObj["status"] == "Founder")
+                    {
+                        MessageBox.Show("Is already a member of the group.");
+                        return; // Beende die Funktion, wenn der Nutzer bereits ein Mitglied ist
+                    }
+                }
+                else
+                {
+                    MessageBox.Show("Error checking membership status.");
+                    return;
+                }
+
+                // Einladung senden, wenn der Nutzer noch kein Mitglied ist
+                string inviteUrl = "https://www.groupportal.example/AddGroupInvite.php";
+                NameValueCollection postData = new NameValueCollection
+        {
+            { "username", selectedUser },
+            { "group", selectedGroup }
+        };
+
                 var contentInvite = new FormUrlEncodedContent(postData.AllKeys.Select(key => new KeyValuePair<string, string>(key, postData[key])));
                 var response = await httpClient.PostAsync(inviteUrl, contentInvite);
                 var responseBytes = await response.Content.ReadAsByteArrayAsync();

@@ -46,6 +46,7 @@ namespace Dorrorel
         {
             InitializeComponent();
             this.userName = userName;
+            this.groupName = groupName;
 
             // Initialize data
             groups = new List<Group>();
@@ -186,7 +187,7 @@ namespace Dorrorel
                         await LoadBanner(selectedItem.Text); // Warte, bis LoadBanner abgeschlossen ist
 
                         // Zeigen Sie zusätzliche Details zum Benutzer an
-                        ShowAdditionalDetails(selectedItem.Text);
+                        await ShowAdditionalDetails(selectedItem.Text);
 
                     }
                 }
@@ -202,7 +203,7 @@ namespace Dorrorel
         {
             try
             {
-                string url = $"https://www.groupservice.example/GetGroups.php?userName={userName}";
+                string url = $"https://www.groupservice.example/GetGroups.php?userName={Uri.EscapeDataString(userName)}";
                 string response = await httpClient.GetStringAsync(url);
 
                 string converterKey = "member";
@@ -255,7 +256,7 @@ namespace Dorrorel
 
                 var keyValuePairs = postData.AllKeys.Select(key => new KeyValuePair<string, string>(key, postData[key])).ToList();
 
-                var responseBytes = await httpClient.PostAsync(phpUrl, new FormUrlEncodedContent(keyValuePairs)).Result.Content.ReadAsByteArrayAsync();
+                var responseBytes = await (await httpClient.PostAsync(phpUrl, new FormUrlEncodedContent(keyValuePairs))).Content.ReadAsByteArrayAsync();
 
                 string base64String = Encoding.UTF8.GetString(responseBytes);
 
@@ -263,8 +264,9 @@ namespace Dorrorel
                 {
                     byte[] decodedBytes = Convert.FromBase64String(base64String);
                     using (MemoryStream ms = new MemoryStream(decodedBytes))
+                    using (Image image = Image.FromStream(ms))
                     {
-                        BannerBox.Image = Image.FromStream(ms);
+                        BannerBox.Image = new Bitmap(image);
                     }
                 }
             }
@@ -283,8 +285,9 @@ namespace Dorrorel
             {
                 byte[] imageBytes = Convert.FromBase64String(base64Image);
                 using (MemoryStream ms = new MemoryStream(imageBytes))
+                using (Image image = Image.FromStream(ms))
                 {
-                    return Image.FromStream(ms);
+                    return new Bitmap(image);
                 }
             }
             catch (Exception)
@@ -493,7 +496,7 @@ namespace Dorrorel
                 CustomMessageBox.Show($"An error occurred: {ex.Message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
             }
         }
-        private void ShowAdditionalDetails(string selectedGroupName)
+        private async Task ShowAdditionalDetails(string selectedGroupName)
         {
             try
             {
@@ -506,11 +509,11 @@ namespace Dorrorel
 
                 var content = new FormUrlEncodedContent(postData);
 
-                var response = httpClient.PostAsync(url, content).Result;
+                var response = await httpClient.PostAsync(url, content);
 
                 if (response.IsSuccessStatusCode)
                 {
-                    var jsonResponse = response.Content.ReadAsStringAsync().Result;
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
                     var groupDetails = JsonConvert.DeserializeObject<Dictionary<string, string>>(jsonResponse);
 
                     // Add group details to the ListView
@@ -525,6 +528,7 @@ namespace Dorrorel
                             Image groupImage = Image.FromStream(ms);
                             // Add the group image to the SmallImageList under the group name
                             string groupName = selectedGroupName;
+                            SearchResultsListView.SmallImageList.Images.RemoveByKey(groupName);
                             SearchResultsListView.SmallImageList.Images.Add(groupName, groupImage);
                         }
                     }
@@ -585,12 +589,17 @@ namespace Dorrorel
                 if (e.Button == MouseButtons.Left && selectedItem.Tag is ResultRow resultRow)
                 {
                     await BannerLoad(resultRow.GroupName);
-                    ShowAdditionalDetails(resultRow.GroupName);
+                    await ShowAdditionalDetails(resultRow.GroupName);
                 }
                 // Rechtsklick
                 else if (e.Button == MouseButtons.Right && selectedItem.Tag is ResultRow row)
                 {
                     GroupResponse checkGroupMemberResponse = await CheckIfUserIsMemberOfGroup(row.GroupName, userName);
+                    if (checkGroupMemberResponse == null || checkGroupMemberResponse.status == "Error")
+                    {
+                        MessageBox.Show($"Error: {checkGroupMemberResponse?.message}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
 
                     if (checkGroupMemberResponse.status == "NotMember")
                     {
@@ -655,36 +664,43 @@ namespace Dorrorel
         private async Task RemoveUserFromGroup(string groupName, string userName)
         {
 
-            // Endpunkt und Daten erstellen
-            var data = new
+            try
             {
-                GroupName = groupName,
-                UserName = userName
-            };
-
-            var response = await httpClient.PostAsJsonAsync("https://www.groupservice.example/DeleteMeFromGroup.php", data);
-
-            // Prüfen, ob die Anfrage erfolgreich war
-            if (response.IsSuccessStatusCode)
-            {
-                var result = await response.Content.ReadFromJsonAsync<GroupResponse>();
-
-                // Anpassen, je nach Rückgabestruktur des Servers
-                bool isSuccess = result?.status == "Success";
-
-                if (isSuccess)
+                // Endpunkt und Daten erstellen
+                var data = new
                 {
-                    MessageBox.Show($"User '{userName}' successfully removed from group '{groupName}'.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    ReloadListView();
+                    GroupName = groupName,
+                    UserName = userName
+                };
+
+                var response = await httpClient.PostAsJsonAsync("https://www.groupservice.example/DeleteMeFromGroup.php", data);
+
+                // Prüfen, ob die Anfrage erfolgreich war
+                if (response.IsSuccessStatusCode)
+                {
+                    var result = await response.Content.ReadFromJsonAsync<GroupResponse>();
+
+                    // Anpassen, je nach Rückgabestruktur des Servers
+                    bool isSuccess = result?.status == "Success";
+
+                    if (isSuccess)
+                    {
+                        MessageBox.Show($"User '{userName}' successfully removed from group '{groupName}'.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        ReloadListView();
+                    }
+                    else
+                    {
+                        MessageBox.Show($"Error: {result?.message}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
                 else
                 {
-                    MessageBox.Show($"Error: {result?.message}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show("There was an error while removing the user from the group.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            else
+            catch (Exception ex)
             {
-                MessageBox.Show("There was an error while removing the user from the group.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("There was an error while removing the user from the group: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -49,6 +50,11 @@ namespace Dorrorel.Tests
                 Ui.Click(settings, "SaveButton_Click");
                 Assert.Contains("either Private or Public", Ui.Dialogs.Last());
                 Ui.Get<CheckBox>(settings, "PublicCheckBox").Checked = true;
+                Ui.Offline(true);
+                Ui.Click(settings, "SaveButton_Click");
+                await Ui.Until(() => Ui.Dialogs.Count == 3, "unreachable server reported");
+                Ui.Offline(false);
+                Assert.Contains("Failed to add group", Ui.Dialogs.Last());
                 Ui.Click(settings, "SaveButton_Click");
                 await Ui.Until(() => Ui.Open<Groups>() != null && Ui.Open<Groups>() != groups, "groups shown again");
 
@@ -123,6 +129,10 @@ namespace Dorrorel.Tests
                 await Ui.Until(() => mine.Items.Cast<ListViewItem>().Any(i => i.Text == "OpenHouse"), "joined group listed");
                 Assert.Contains("[\"vic\",\"xia\"]", await Ui.Server.GetStringAsync("https://www.groupservice.example/GetGroups.php?userName=xia"));
 
+                Ui.Answers(form => { Ui.Offline(true, typeof(GroupSearchConsole)); form.DialogResult = DialogResult.Yes; });
+                Ui.Answers(form => { Ui.Offline(false); form.DialogResult = DialogResult.OK; });
+                Ui.Call(search, "SearchResultsListView_MouseClick", results, rightClick);
+                await Ui.Until(() => Ui.Dialogs.Any(d => d.Contains("error while removing")), "unreachable server reported");
                 Ui.Answer(DialogResult.Yes);
                 Ui.Call(search, "SearchResultsListView_MouseClick", results, rightClick);
                 await Ui.Until(() => mine.Items.Count == 0, "left group gone");
@@ -147,9 +157,20 @@ namespace Dorrorel.Tests
                 await Ui.Until(() => mine.Items.Count == 1, "own group listed");
                 mine.Items[0].Selected = true;
                 Ui.Get<TextBox>(console, "SearchTextBox").Text = "zoe";
+                Ui.Offline(true, typeof(GroupMemberConsole));
+                Ui.Click(console, "Search_Click");
+                await Ui.Until(() => Ui.Dialogs.Count == 1, "unreachable server reported");
+                Ui.Offline(false);
                 Ui.Click(console, "Search_Click");
                 await Ui.Until(() => people.Items.Count == 1, "person found");
                 people.Items[0].Selected = true;
+                await Ui.Until(() => Ui.Get<ListView>(console, "ListViewMemberResultsDetails").Items.Count > 0, "person's details shown");
+                Ui.Offline(true, typeof(GroupMemberConsole));
+                Ui.Click(console, "ButtonInvite_Click");
+                await Ui.Until(() => Ui.Dialogs.Count == 2, "unreachable server reported");
+                Ui.Offline(false);
+                Assert.Contains("issue connecting to the server", Ui.Dialogs[1]);
+                Ui.Dialogs.Clear();
 
                 Ui.Click(console, "ButtonInvite_Click");
                 await Ui.Until(() => Ui.Dialogs.Count == 1, "invited");
@@ -176,10 +197,15 @@ namespace Dorrorel.Tests
             Ui.Run(async () =>
             {
                 await CreateGroup("WesHall", "wes", "1");
+                var banner = new MultipartFormDataContent { { new StringContent("WesHall"), "GroupName" }, { new ByteArrayContent(File.ReadAllBytes("Emojis/Animals/Animals1.png")), "banner", "image.jpg" } };
+                await Ui.Server.PostAsync("https://www.groupportal.example/GroupBannerUpload.php", banner);
+                Directory.CreateDirectory("CachedMessages/WesHall/Banners");
+                File.WriteAllText("CachedMessages/WesHall/Banners/WesHall.enc", "not a picture");
                 Groups groups = await OpenGroups("wes", "WesHall");
                 Ui.Click(groups, "EditGroupButton_Click");
                 var settings = Ui.Open<GroupInfos2>();
                 await Ui.Until(() => Ui.Get<CheckBox>(settings, "PrivateCheckBox").Checked, "private group loaded");
+                await Ui.Until(() => Ui.Get<PictureBox>(settings, "GroupBannerPicBox").Image != null, "banner fetched again for an unreadable cache");
                 Assert.False(Ui.Get<CheckBox>(settings, "PublicCheckBox").Checked);
                 Assert.Equal("English", Ui.Get<TextBox>(settings, "SpokenLanguageTextBox").Text);
 

@@ -68,6 +68,7 @@ namespace Dorrorel.Tests
                 }
                 string forms = string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => $"{f.GetType().Name} (visible {f.Visible}, modal {f.Modal})"));
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
+                Offline(false);
                 if (!task.IsCompleted) failure = ExceptionDispatchInfo.Capture(new TimeoutException($"The test did not finish. Dialogs: {string.Join(" | ", Dialogs)}. Windows: {forms}"));
                 else if (task.IsFaulted) failure = ExceptionDispatchInfo.Capture(task.Exception.InnerException);
                 done.Set();
@@ -108,7 +109,7 @@ namespace Dorrorel.Tests
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!condition())
             {
-                if (DateTime.Now > end) throw new TimeoutException("Waited in vain for: " + what);
+                if (DateTime.Now > end) throw new TimeoutException($"Waited in vain for: {what}. Dialogs: {string.Join(" | ", Dialogs)}");
                 await Task.Delay(100);
             }
         }
@@ -130,6 +131,28 @@ namespace Dorrorel.Tests
 
         /// <summary>Runs an event handler of the form as a click on its control does.</summary>
         public static void Click(object form, string handler) => Call(form, handler, form, EventArgs.Empty);
+
+        private static readonly Dictionary<FieldInfo, object> onlineClients = new Dictionary<FieldInfo, object>();
+
+        /// <summary>
+        /// Requests of new clients, and of the shared client of the classes named, fail as with
+        /// the server unreachable, until set back.
+        /// </summary>
+        public static void Offline(bool offline, params Type[] classes)
+        {
+            Environment.SetEnvironmentVariable("https_proxy", offline ? "http://127.0.0.1:9" : null);
+            foreach (Type type in classes)
+            {
+                FieldInfo field = type.GetField("httpClient", BindingFlags.Static | BindingFlags.NonPublic);
+                onlineClients[field] = field.GetValue(null);
+                field.SetValue(null, new HttpClient());
+            }
+            if (!offline)
+            {
+                foreach (var client in onlineClients) client.Key.SetValue(null, client.Value);
+                onlineClients.Clear();
+            }
+        }
 
         public static async Task<string> PostJson(string path, object value)
         {
