@@ -89,6 +89,7 @@ namespace Dorrorel
                     ImageSize = new Size(40, 40),
                     ColorDepth = ColorDepth.Depth32Bit
                 };
+                friendsListView.LargeImageList?.Dispose();
                 friendsListView.LargeImageList = imageList;
                 friendsListView.View = View.LargeIcon;
 
@@ -107,9 +108,7 @@ namespace Dorrorel
             }
             catch (Exception ex)
             {
-                // Friend-list errors only reach the console. The family version shows a message
-                // box instead.
-                Console.WriteLine("An error occurred: " + ex.Message);
+                CustomMessageBox.Show("An error occurred: " + ex.Message, "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
             }
         }
 
@@ -252,6 +251,7 @@ namespace Dorrorel
                     ImageSize = new Size(40, 40),
                     ColorDepth = ColorDepth.Depth32Bit
                 };
+                familyListView.LargeImageList?.Dispose();
                 familyListView.LargeImageList = imageList;
                 familyListView.View = View.LargeIcon;
 

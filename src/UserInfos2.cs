@@ -127,10 +127,12 @@ namespace Dorrorel
 
                     Image originalImage = Image.FromFile(imagePath);
                     Image resizedImage = ResizeImage(originalImage, 100, 100);
+                    originalImage.Dispose();
 
                     using (MemoryStream ms = new MemoryStream())
                     {
                         resizedImage.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        resizedImage.Dispose();
                         byte[] imageData = ms.ToArray();
 
                         if (imageData.Length > 65536)
@@ -153,8 +155,9 @@ namespace Dorrorel
                             CustomMessageBox.Show("Image saved to database successfully.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                             using (MemoryStream msDisplay = new MemoryStream(imageData))
+                            using (Image image = Image.FromStream(msDisplay))
                             {
-                                UserPicBox.Image = Image.FromStream(msDisplay);
+                                UserPicBox.Image = new Bitmap(image);
                             }
                             // Every loader reads the encrypted cache first, so it gets the new picture.
                             System.IO.File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CachedMessages", "ProfilImage", UserNameTEXT.Text, UserNameTEXT.Text + ".enc"), EncryptImage(imageData));
@@ -206,10 +209,12 @@ namespace Dorrorel
 
                     Image originalImage = Image.FromFile(imagePath);
                     Image resizedImage = ResizeImage(originalImage, 700, 300);
+                    originalImage.Dispose();
 
                     using (MemoryStream ms = new MemoryStream())
                     {
                         resizedImage.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        resizedImage.Dispose();
                         byte[] imageData = ms.ToArray();
 
                         if (imageData.Length > 65536)
@@ -232,8 +237,9 @@ namespace Dorrorel
                             CustomMessageBox.Show("Image saved to database successfully.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                             using (MemoryStream msDisplay = new MemoryStream(imageData))
+                            using (Image image = Image.FromStream(msDisplay))
                             {
-                                Banner.Image = Image.FromStream(msDisplay);
+                                Banner.Image = new Bitmap(image);
                             }
                             System.IO.File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CachedMessages", "Banners", UserNameTEXT.Text, UserNameTEXT.Text + ".enc"), EncryptImage(imageData));
                         }
@@ -326,7 +332,15 @@ namespace Dorrorel
 
             if (File.Exists(imageFilePath))
             {
-                LoadEncryptedBanner(imageFilePath);
+                try
+                {
+                    LoadEncryptedBanner(imageFilePath);
+                }
+                catch (Exception)
+                {
+                    // A cache that cannot be read (corrupt, or written under another password) is fetched again.
+                    await DownloadAndSaveBanner(phpUrl, name, imageFilePath);
+                }
             }
             else
             {
@@ -339,8 +353,9 @@ namespace Dorrorel
             byte[] decryptedBytes = DecryptImage(encryptedImage);
 
             using (MemoryStream ms = new MemoryStream(decryptedBytes))
+            using (Image image = Image.FromStream(ms))
             {
-                Banner.Image = Image.FromStream(ms);
+                Banner.Image = new Bitmap(image);
             }
         }
         private async Task DownloadAndSaveBanner(string phpUrl, string name, string imageFilePath)
@@ -362,8 +377,9 @@ namespace Dorrorel
                     System.IO.File.WriteAllText(imageFilePath, encryptedBanner);
 
                     using (MemoryStream ms = new MemoryStream(decodedBytes))
+                    using (Image image = Image.FromStream(ms))
                     {
-                        Banner.Image = Image.FromStream(ms);
+                        Banner.Image = new Bitmap(image);
                     }
                 }
             }
@@ -444,7 +460,14 @@ namespace Dorrorel
 
             if (System.IO.File.Exists(imageFilePath))
             {
-                LoadEncryptedProfileImage(imageFilePath);
+                try
+                {
+                    LoadEncryptedProfileImage(imageFilePath);
+                }
+                catch (Exception)
+                {
+                    await DownloadAndSaveProfileImage(phpUrl, name, imageFilePath);
+                }
             }
             else
             {
@@ -495,6 +518,7 @@ namespace Dorrorel
                     g.DrawImage(backgroundImage, 0, 0, backgroundImage.Width, backgroundImage.Height);
                     g.DrawImage(overlayImage, 0, 0, backgroundImage.Width, backgroundImage.Height);
                 }
+                backgroundImage.Dispose();
                 UserPicBox.Image = combinedImage;
             }
         }
@@ -512,6 +536,7 @@ namespace Dorrorel
                     g.DrawImage(backgroundImage, 0, 0, backgroundImage.Width, backgroundImage.Height);
                     g.DrawImage(overlayImage, 0, 0, backgroundImage.Width, backgroundImage.Height);
                 }
+                backgroundImage.Dispose();
 
                 UserPicBox.Image = combinedImage;
             }

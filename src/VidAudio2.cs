@@ -42,17 +42,16 @@ namespace Dorrorel
 
         /// <summary>
         /// Runs from the constructor without being awaited, so the form can show before the page
-        /// loads. The button handlers need CoreWebView2, which exists only after the await below
-        /// finishes.
+        /// loads. CoreWebView2 exists only after the await below finishes; a button clicked before
+        /// that does nothing.
         /// </summary>
         private async void InitializeWebView2()
         {
             webBrowser = webView22;
             await webBrowser.EnsureCoreWebView2Async(null);
 
-            // GetFullPath resolves against the process's current directory, not the executable's
-            // folder, so WebVideo.html must be found there.
-            string htmlFilePath = "file://" + Path.GetFullPath("WebVideo.html");
+            // WebVideo.html ships beside the executable, whatever the current directory is.
+            string htmlFilePath = "file://" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WebVideo.html");
             webBrowser.CoreWebView2.Navigate(htmlFilePath);
 
         }
@@ -61,22 +60,28 @@ namespace Dorrorel
         {
             // The script result is not awaited. Each handler calls a function by name that
             // WebVideo.html must define.
-            webBrowser.CoreWebView2.ExecuteScriptAsync("hideVideo();");
+            webBrowser.CoreWebView2?.ExecuteScriptAsync("hideVideo();");
         }
 
         private void MuteButton_Click(object sender, EventArgs e)
         {
-            webBrowser.CoreWebView2.ExecuteScriptAsync("toggleMute();");
+            webBrowser.CoreWebView2?.ExecuteScriptAsync("toggleMute();");
         }
 
         private void StopButton_Click(object sender, EventArgs e)
         {
-            webBrowser.CoreWebView2.ExecuteScriptAsync("stopCall();");
+            webBrowser.CoreWebView2?.ExecuteScriptAsync("stopCall();");
         }
 
         private void CallButton_Click(object sender, EventArgs e)
         {
-            webBrowser.CoreWebView2.ExecuteScriptAsync("startCall();");
+            webBrowser.CoreWebView2?.ExecuteScriptAsync("startCall();");
+        }
+
+        private void BackButton_Click(object sender, EventArgs e)
+        {
+            // World stays open beside the call window.
+            this.Close();
         }
 
         public void UpdateTimerTextBox(TimeSpan duration)
@@ -204,6 +209,7 @@ namespace Dorrorel
             button3.Size = new Size(75, 62);
             button3.TabIndex = 17;
             button3.UseVisualStyleBackColor = true;
+            button3.Click += BackButton_Click;
             // 
             // button2
             // 

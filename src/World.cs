@@ -226,7 +226,7 @@ namespace Dorrorel
         private void EditProfileButton_Click(object sender, EventArgs e)
         {
             HttpClient httpClient = new HttpClient();
-            UserInfos2 UserInfosWindow = new UserInfos2(this.Name, httpClient);
+            UserInfos2 UserInfosWindow = new UserInfos2(userName, httpClient);
             UserInfosWindow.UpdateUserInfos2(userName);
             UserInfosWindow.Show();
             this.Hide();
@@ -484,7 +484,15 @@ namespace Dorrorel
 
             if (File.Exists(imageFilePath))
             {
-                LoadEncryptedBanner(imageFilePath);
+                try
+                {
+                    LoadEncryptedBanner(imageFilePath);
+                }
+                catch (Exception)
+                {
+                    // A cache that cannot be read (corrupt, or written under another password) is fetched again.
+                    await DownloadAndSaveBanner(phpUrl, name, imageFilePath);
+                }
             }
             else
             {
@@ -498,8 +506,9 @@ namespace Dorrorel
             byte[] decryptedBytes = DecryptImage(encryptedImage);
 
             using (MemoryStream ms = new MemoryStream(decryptedBytes))
+            using (Image image = Image.FromStream(ms))
             {
-                BannerBox.Image = Image.FromStream(ms);
+                BannerBox.Image = new Bitmap(image);
             }
         }
 
@@ -522,8 +531,9 @@ namespace Dorrorel
                         File.WriteAllText(imageFilePath, encryptedBanner);
 
                         using (MemoryStream ms = new MemoryStream(decodedBytes))
+                        using (Image image = Image.FromStream(ms))
                         {
-                            BannerBox.Image = Image.FromStream(ms);
+                            BannerBox.Image = new Bitmap(image);
                         }
                     }
                 }
@@ -593,6 +603,7 @@ namespace Dorrorel
                     g.DrawImage(originalProfileImage, 0, 0, originalProfileImage.Width, originalProfileImage.Height); // Setzt das Originalprofilbild
                     g.DrawImage(overlayImage, 0, 0, originalProfileImage.Width, originalProfileImage.Height); // Zeichnet das Overlay-Bild
                 }
+                originalProfileImage.Dispose();
 
                 UserPicBox.Image = combinedImage;
             }
@@ -611,6 +622,7 @@ namespace Dorrorel
                     g.DrawImage(originalProfileImage, 0, 0, originalProfileImage.Width, originalProfileImage.Height);
                     g.DrawImage(overlayImage, 0, 0, originalProfileImage.Width, originalProfileImage.Height);
                 }
+                originalProfileImage.Dispose();
                 UserPicBox.Image = combinedImage;
             }
         }
@@ -657,7 +669,14 @@ namespace Dorrorel
 
             if (File.Exists(imageFilePath))
             {
-                LoadEncryptedProfileImage(imageFilePath);
+                try
+                {
+                    LoadEncryptedProfileImage(imageFilePath);
+                }
+                catch (Exception)
+                {
+                    await DownloadAndSaveProfileImage(phpUrl, name, imageFilePath);
+                }
             }
             else
             {

@@ -218,10 +218,28 @@ namespace Dorrorel.Tests
         {
             Ui.Run(async () =>
             {
+                // A banner on the server, and a cached copy that cannot be read: it is fetched again.
+                var red = new Bitmap(70, 30);
+                using (Graphics g = Graphics.FromImage(red)) g.Clear(Color.Red);
+                var jpeg = new MemoryStream();
+                red.Save(jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+                await Ui.Server.PostAsync("https://www.profile-hub.example/BannerUpload.php", new MultipartFormDataContent { { new StringContent("pia"), "Name" }, { new ByteArrayContent(jpeg.ToArray()), "image", "image.jpg" } });
+                string cache = Path.Combine("CachedMessages", "Banners", "pia");
+                Directory.CreateDirectory(cache);
+                File.WriteAllText(Path.Combine(cache, "pia.enc"), "not a picture");
                 World world = await LogIn("pia");
+                var worldBanner = Ui.Get<PictureBox>(world, "BannerBox");
+                await Ui.Until(() => worldBanner.Image.Width == 70, "banner shown in World");
+                Assert.True(new Bitmap(worldBanner.Image).GetPixel(35, 15).R > 200);
+
+                File.WriteAllText(Path.Combine(cache, "pia.enc"), "not a picture");
                 Ui.Click(world, "EditProfileButton_Click");
                 var profile = Ui.Open<UserInfos2>();
+                Assert.Equal("pia", profile.Name);
                 await Ui.Until(() => Ui.Get<TextBox>(profile, "RealNameTextBox").Text == "Pia Tester", "profile loaded");
+                var banner = Ui.Get<PictureBox>(profile, "Banner");
+                await Ui.Until(() => banner.Image != null, "banner shown in the profile");
+                Assert.True(new Bitmap(banner.Image).GetPixel(35, 15).R > 200);
                 Ui.Get<TextBox>(profile, "CityTextBox").Text = "Hamburg";
                 Ui.Get<CheckBox>(profile, "DogsCheckBox").Checked = true;
                 Ui.Click(profile, "SaveThemAll_Click");
