@@ -452,7 +452,17 @@ namespace Dorrorel
         private async Task ProcessAndInsertThumbnailImage(string imagePath, bool isPaste)
         {
             int imageId = GenerateUniqueImageId();
-            string thumbnailPath = await SaveOriginalAndThumbnailImages(imagePath, imageId);
+            string thumbnailPath;
+            try
+            {
+                thumbnailPath = await SaveOriginalAndThumbnailImages(imagePath, imageId);
+            }
+            catch (Exception ex)
+            {
+                // A file named like a picture whose content is none is left out.
+                CustomMessageBox.Show($"The picture could not be read: {ex.Message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
+                return;
+            }
 
             if (!string.IsNullOrEmpty(thumbnailPath))
             {
@@ -699,8 +709,10 @@ namespace Dorrorel
                 {
                     using (var ms = new MemoryStream(thumbnailData))
                     {
-                        Image thumbnail = Image.FromStream(ms);
-                        System.Windows.Forms.Clipboard.SetImage(thumbnail);
+                        using (Image thumbnail = Image.FromStream(ms))
+                        {
+                            System.Windows.Forms.Clipboard.SetImage(thumbnail);
+                        }
 
                         isProgrammaticPaste = true;
                         sendRichTextBox.Paste();  // Insert thumbnail
@@ -778,11 +790,11 @@ namespace Dorrorel
             if (aspectRatio > 1) // Landscape orientation
             {
                 thumbnailWidth = maxDimension;
-                thumbnailHeight = (int)(maxDimension / aspectRatio);
+                thumbnailHeight = Math.Max(1, (int)(maxDimension / aspectRatio));
             }
             else // Portrait orientation or square
             {
-                thumbnailWidth = (int)(maxDimension * aspectRatio);
+                thumbnailWidth = Math.Max(1, (int)(maxDimension * aspectRatio));
                 thumbnailHeight = maxDimension;
             }
 
@@ -837,6 +849,7 @@ namespace Dorrorel
             var imageIdToFilePathMap = new Dictionary<string, string>();
             var imageProcessingTasks = new List<Task>();
             groupsInstance.ShowProgressBar();
+            string initialRtfContent = sendRichTextBox.Rtf;
             // The async lambda contains no await, so each one runs to completion inside
             // Select/ToList on the calling thread, one after another. The Rtf read-modify-write
             // below depends on that: if an await were added, lambdas could interleave and
@@ -865,7 +878,7 @@ namespace Dorrorel
                     string tempImagePath = SaveTempImage(File.ReadAllBytes(originalImagePath));
                     // Same id as in the placeholder; SendMessageToServer posts this file under
                     // images[id]. The copy lives in MyAppTempImages, so it survives the deletion
-                    // of tempDirectory below.
+                    // of tempDirectory below, and is deleted once sent.
                     imageIdToFilePathMap.Add(imageId.ToString(), tempImagePath);
                 }
                 else
@@ -881,7 +894,22 @@ namespace Dorrorel
             // Only proceed if there is valid message text or images
             if (!string.IsNullOrWhiteSpace(messageText) || imageIdToFilePathMap.Any())
             {
-                await SendMessageToServer(this.userName, groupName, categoryName, messageText, imageIdToFilePathMap);
+                bool sent = await SendMessageToServer(this.userName, groupName, categoryName, messageText, imageIdToFilePathMap);
+                foreach (string tempImagePath in imageIdToFilePathMap.Values)
+                {
+                    File.Delete(tempImagePath);
+                }
+                // A message that was not sent stays in the box, with its pictures, for another try.
+                if (!sent)
+                {
+                    if (imageIdToFilePathMap.Count > 0)
+                    {
+                        // The pictures were replaced by their markers above; they are put back.
+                        sendRichTextBox.Rtf = initialRtfContent;
+                    }
+                    groupsInstance.HideProgressBar();
+                    return;
+                }
             }
             else
             {
@@ -911,9 +939,10 @@ namespace Dorrorel
         /// Posts one multipart form: SenderName, GroupName, CategoryName, MessageText, a UTC
         /// Timestamp and one PNG part per image. Each image part is named images[id] with file name
         /// id.png, matching [IMAGE_ID_id] in the text. Nothing is sent when groupName is empty, and
-        /// every error ends in a message box without being rethrown.
+        /// every error ends in a message box without being rethrown; the result tells whether the
+        /// server took the message.
         /// </summary>
-        public async Task SendMessageToServer(string senderName, string groupName, string categoryName, string messageText, Dictionary<string, string> imageIdToFilePathMap)
+        public async Task<bool> SendMessageToServer(string senderName, string groupName, string categoryName, string messageText, Dictionary<string, string> imageIdToFilePathMap)
         {
             try
             {
@@ -975,6 +1004,7 @@ namespace Dorrorel
                                 {
                                     CustomMessageBox.Show("Message sent, but no ID returned.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
                                 }
+                                return true;
                             }
                             else
                             {
@@ -1001,6 +1031,7 @@ namespace Dorrorel
             {
                 CustomMessageBox.Show($"An error occurred while sending the message: {ex.Message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
             }
+            return false;
         }
 
 
@@ -1362,10 +1393,12 @@ namespace Dorrorel
             }
             catch (JsonReaderException jsonEx)
             {
+                loadingForm.Close();
                 Console.WriteLine("JSON Parse Error: " + jsonEx.Message);
             }
             catch (Exception ex)
             {
+                loadingForm.Close();
                 CustomMessageBox.Show("An error occurred: " + ex.Message, "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
             }
         }

@@ -80,6 +80,9 @@ namespace Dorrorel
                 catch (Exception ex)
                 {
                     Console.WriteLine("Error decrypting Message.enc: " + ex.Message);
+                    // The cache is rewritten below with the messages at hand, so the history it held
+                    // (e.g. under another password) is kept aside instead of being lost.
+                    File.Copy(messageEncFilePath, $"{messageEncFilePath}.{DateTime.Now:yyyyMMddHHmmssfff}.unreadable");
                 }
             }
 

@@ -341,7 +341,17 @@ namespace Dorrorel
         private async Task ProcessAndInsertThumbnailImage(string imagePath, bool isPaste)
         {
             int imageId = GenerateUniqueImageId();
-            string thumbnailPath = await SaveOriginalAndThumbnailImages(imagePath, imageId);
+            string thumbnailPath;
+            try
+            {
+                thumbnailPath = await SaveOriginalAndThumbnailImages(imagePath, imageId);
+            }
+            catch (Exception ex)
+            {
+                // A file named like a picture whose content is none is left out.
+                CustomMessageBox.Show($"The picture could not be read: {ex.Message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
+                return;
+            }
 
             if (!string.IsNullOrEmpty(thumbnailPath))
             {
@@ -435,8 +445,10 @@ namespace Dorrorel
                 {
                     using (MemoryStream ms = new MemoryStream(thumbnailData))
                     {
-                        Image thumbnail = Image.FromStream(ms);
-                        Clipboard.SetImage(thumbnail);
+                        using (Image thumbnail = Image.FromStream(ms))
+                        {
+                            Clipboard.SetImage(thumbnail);
+                        }
                         isProgrammaticPaste = true;
                         sendRichTextBox.Paste();
                         isProgrammaticPaste = false;
@@ -493,7 +505,8 @@ namespace Dorrorel
             }
 
             // Examples with maxDimension 100: 400x200 gives ratio 2.0 and 100x50. 300x200 gives
-            // 1.5 and 100x66, because the cast truncates 66.67. 200x400 gives 0.5 and 50x100.
+            // 1.5 and 100x66, because the cast truncates 66.67. 200x400 gives 0.5 and 50x100. A
+            // side never falls below one pixel.
             double aspectRatio = (double)originalWidth / originalHeight;
             int newWidth, newHeight;
 
@@ -501,11 +514,11 @@ namespace Dorrorel
             if (aspectRatio > 1)
             {
                 newWidth = maxDimension;
-                newHeight = (int)(maxDimension / aspectRatio);
+                newHeight = Math.Max(1, (int)(maxDimension / aspectRatio));
             }
             else
             {
-                newWidth = (int)(maxDimension * aspectRatio);
+                newWidth = Math.Max(1, (int)(maxDimension * aspectRatio));
                 newHeight = maxDimension;
             }
 
@@ -710,7 +723,7 @@ namespace Dorrorel
                     messageText = sendRichTextBox.Text;
 
                     // The original is copied to a separate GUID-named file in the user temp folder
-                    // before sending. The Temp folder itself is wiped after the send.
+                    // and deleted after sending. The Temp folder itself is wiped after the send.
                     string tempImagePath = SaveTempImage(File.ReadAllBytes(originalImagePath));
                     imageIdToFilePathMap.Add(imageId.ToString(), tempImagePath);
                 }
@@ -720,10 +733,24 @@ namespace Dorrorel
                 }
             }
 
-            // SendMessageToServer catches all of its exceptions and reports them itself. The
-            // clearing steps below therefore run even when sending failed or the server refused
-            // the message.
-            await SendMessageToServer(userName, selectedRecipient, messageText, imageIdToFilePathMap);
+            // SendMessageToServer catches all of its exceptions and reports them itself. When
+            // sending failed or the server refused the message, the box and its pictures are kept
+            // for another try.
+            bool sent = await SendMessageToServer(userName, selectedRecipient, messageText, imageIdToFilePathMap);
+            foreach (string tempImagePath in imageIdToFilePathMap.Values)
+            {
+                File.Delete(tempImagePath);
+            }
+            if (!sent)
+            {
+                if (imageIdToFilePathMap.Count > 0)
+                {
+                    // The pictures were replaced by their markers above; they are put back.
+                    sendRichTextBox.Rtf = initialRtfContent;
+                }
+                worldInstance.HideProgressBar();
+                return;
+            }
             sendRichTextBox.Clear();
             OnSendButtonClicked(EventArgs.Empty);
             // Wiping Temp, resetting imageCount and clearing ImagePaths must happen together. File
@@ -743,17 +770,17 @@ namespace Dorrorel
 
         /// <summary>
         /// Posts the message as multipart form data with one PNG part per image and reports the
-        /// outcome in message boxes. Every exception is caught here, so callers never see a
-        /// failure.
+        /// outcome in message boxes. Every exception is caught here; the result tells whether the
+        /// server took the message.
         /// </summary>
-        public async Task SendMessageToServer(string senderName, string receiverName, string messageText, Dictionary<string, string> imageIdToFilePathMap)
+        public async Task<bool> SendMessageToServer(string senderName, string receiverName, string messageText, Dictionary<string, string> imageIdToFilePathMap)
         {
             try
             {
                 if (string.IsNullOrEmpty(receiverName))
                 {
                     CustomMessageBox.Show("Receiver name is missing.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
-                    return;
+                    return false;
                 }
 
                 string phpUrl = "https://www.chat-server.example/SendMessage.php";
@@ -808,6 +835,7 @@ namespace Dorrorel
                             {
                                 CustomMessageBox.Show("Message sent, but no ID returned.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
                             }
+                            return true;
                         }
                         else
                         {
@@ -833,6 +861,7 @@ namespace Dorrorel
             {
                 CustomMessageBox.Show($"An error occurred while sending the message: {ex.Message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
             }
+            return false;
         }
 
 
@@ -1110,10 +1139,12 @@ namespace Dorrorel
             }
             catch (JsonReaderException jsonEx)
             {
+                loadingForm.Close();
                 Console.WriteLine("JSON Parse Error: " + jsonEx.Message);
             }
             catch (Exception ex)
             {
+                loadingForm.Close();
                 CustomMessageBox.Show($"An error occurred: {ex.Message}", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
             }
         }

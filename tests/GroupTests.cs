@@ -93,6 +93,7 @@ namespace Dorrorel.Tests
                 Ui.Get<RichTextBox>(groups, "SendRichTextBox").Text = "Welcome all";
                 Ui.Click(groups, "SendButton_Click");
                 await Ui.Until(() => chat.Text.Contains("Welcome all"), "message shown");
+                File.WriteAllText(Path.Combine("CachedMessages", "VicTalk", "General", "Message.enc"), EncryptionHelper.EncryptString("<div class=\"message\" data-message-id=\"0\">Old</div>", "another password"));
 
                 var content = new MultipartFormDataContent
                 {
@@ -104,6 +105,21 @@ namespace Dorrorel.Tests
                 };
                 await Ui.Server.PostAsync("https://www.groupchat.example/UploadGroupChannelMessage.php", content);
                 await Ui.Until(() => chat.Text.Contains("Thanks Vic") && chat.Text.Contains("wes"), "member's message polled", 12);
+                string kept = Directory.GetFiles(Path.Combine("CachedMessages", "VicTalk", "General"), "Message.enc.*.unreadable").Single();
+                Assert.Contains("Old", EncryptionHelper.DecryptString(File.ReadAllText(kept), "another password"));
+
+                var helper = Ui.Get<GroupMessageHelper>(groups, "groupMessageHelper");
+                File.WriteAllText("broken.png", "no picture");
+                helper.sendRichTextBox_DragDrop(null, WorldTests.Drop("broken.png"));
+                await Ui.Until(() => Ui.Dialogs.Any(d => d.Contains("could not be read")), "broken picture refused");
+                Assert.False(GlobalState.IsContentBeingAdded);
+
+                // A message the server refuses stays in the box.
+                await Ui.PostJson("DeleteGroup.php", new { GroupName = "VicTalk", Founder = "vic" });
+                Ui.Get<RichTextBox>(groups, "SendRichTextBox").Text = "Anyone?";
+                Ui.Click(groups, "SendButton_Click");
+                await Ui.Until(() => Ui.Dialogs.Any(d => d.Contains("Server reported error")), "refusal shown");
+                Assert.Equal("Anyone?", Ui.Get<RichTextBox>(groups, "SendRichTextBox").Text);
             });
         }
 

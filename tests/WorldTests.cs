@@ -44,6 +44,9 @@ namespace Dorrorel.Tests
             return await (await Ui.Server.PostAsync("https://www.chat-server.example/SendMessage.php", content)).Content.ReadAsStringAsync();
         }
 
+        internal static DragEventArgs Drop(string file) =>
+            new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { Path.GetFullPath(file) }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+
         [Fact]
         public void LoginOpensWorldAndRefusesAWrongPassword()
         {
@@ -164,6 +167,19 @@ namespace Dorrorel.Tests
                 Ui.Click(world, "SendButton_Click");
                 await Task.Delay(1000);
                 Assert.Equal(2, Newtonsoft.Json.Linq.JArray.Parse(await Ui.Post("GetMessages.php", "ReceiverName", "kim", "SenderName", "jon")).Count);
+
+                // A dropped file named like a picture that is none is refused.
+                File.WriteAllText("broken.png", "no picture");
+                Ui.Get<MessageHelper>(world, "messageHelper").sendRichTextBox_DragDrop(box, Drop("broken.png"));
+                await Ui.Until(() => Ui.Dialogs.Any(d => d.Contains("could not be read")), "broken picture refused");
+                Assert.False(GlobalState.IsContentBeingAdded);
+
+                // A message the server refuses stays in the box.
+                await Ui.PostJson("DeleteUserData.php", new { usernames = new[] { "kim" } });
+                box.Text = "Still there?";
+                Ui.Click(world, "SendButton_Click");
+                await Ui.Until(() => Ui.Dialogs.Any(d => d.Contains("Server reported error")), "refusal shown");
+                Assert.Equal("Still there?", box.Text);
             });
         }
 
@@ -180,10 +196,15 @@ namespace Dorrorel.Tests
                 await Ui.Until(() => friends.Items.ContainsKey("max"), "friend listed");
                 Ui.Call(world, "HandleListViewClick", friends.Items["max"]);
                 await Ui.Until(() => chat.Text.Contains("First"), "conversation shown");
+                // A cache written under another password is kept aside, not overwritten.
+                string cache = Path.Combine("CachedMessages", "max", "Message.enc");
+                File.WriteAllText(cache, EncryptionHelper.EncryptString("<div class=\"message\" data-message-id=\"0\">Old</div>", "another password"));
 
                 await SendAs("max", "lou", "Polled [IMAGE_ID_0] picture", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Emojis", "Smileys", "Smileys1.png"));
                 await Ui.Until(() => chat.Text.Contains("Polled"), "new message polled", 12);
                 Assert.Contains("Polled [picture] picture", chat.Text);
+                string kept = Directory.GetFiles(Path.Combine("CachedMessages", "max"), "Message.enc.*.unreadable").Single();
+                Assert.Contains("Old", EncryptionHelper.DecryptString(File.ReadAllText(kept), "another password"));
             });
         }
 
@@ -307,5 +328,6 @@ namespace Dorrorel.Tests
                 Assert.All(Ui.Dialogs, d => Assert.Contains("default email client", d));
             });
         }
+
     }
 }
