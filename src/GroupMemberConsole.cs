@@ -300,8 +300,9 @@ namespace Dorrorel
                 if (imageBytes != null && imageBytes.Length > 0)
                 {
                     using (MemoryStream ms = new MemoryStream(imageBytes))
+                    using (Image image = Image.FromStream(ms))
                     {
-                        groupImage = Image.FromStream(ms);
+                        groupImage = new Bitmap(image);
                         SearchResultsListView.SmallImageList.Images.Add(groupImage);
                     }
                 }

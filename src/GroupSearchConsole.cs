@@ -524,8 +524,9 @@ namespace Dorrorel
                     {
                         byte[] imageBytes = Convert.FromBase64String(groupDetails["Image"]);
                         using (MemoryStream ms = new MemoryStream(imageBytes))
+                        using (Image image = Image.FromStream(ms))
                         {
-                            Image groupImage = Image.FromStream(ms);
+                            Image groupImage = new Bitmap(image);
                             // Add the group image to the SmallImageList under the group name
                             string groupName = selectedGroupName;
                             SearchResultsListView.SmallImageList.Images.RemoveByKey(groupName);
