@@ -144,7 +144,7 @@ namespace Dorrorel.Tests
             foreach (Type type in classes)
             {
                 FieldInfo field = type.GetField("httpClient", BindingFlags.Static | BindingFlags.NonPublic);
-                onlineClients[field] = field.GetValue(null);
+                if (!onlineClients.ContainsKey(field)) onlineClients[field] = field.GetValue(null);
                 field.SetValue(null, new HttpClient());
             }
             if (!offline)
