@@ -70,7 +70,7 @@ namespace Dorrorel
 
 
 
-			this.Load += UserInfos2_Load;
+			this.Load += GroupInfos2_Load;
 
 		}
 		public static void SetEncryptionPassword(string password)
@@ -78,7 +78,7 @@ namespace Dorrorel
 			encryptionPassword = password;
 		}
 
-		private async void UserInfos2_Load(object sender, EventArgs e)
+		private async void GroupInfos2_Load(object sender, EventArgs e)
 		{
 			await LoadGroupInfos(groupName);
 			await BannerLoad(groupName);
@@ -402,7 +402,7 @@ namespace Dorrorel
 
 
 
-		private async Task DeleteUserData()
+		private async Task DeleteGroupData()
 		{
 			try
 			{
@@ -612,7 +612,7 @@ namespace Dorrorel
 			{
 				if (args.IsConfirmed)
 				{
-					await DeleteUserData();
+					await DeleteGroupData();
 				}
 				else
 				{

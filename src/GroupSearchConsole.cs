@@ -461,7 +461,7 @@ namespace Dorrorel
             }
         }
 
-        private async Task AddUserToGroup(string selectedUserName, string currentUserName)
+        private async Task AddUserToGroup(string selectedGroupName, string currentUserName)
         {
             try
             {
@@ -470,8 +470,8 @@ namespace Dorrorel
                 // Erstellen eines Anfragekörpers mit den entsprechenden Daten
                 var postData = new Dictionary<string, string>
         {
-            { "GroupName", selectedUserName },  // selectedUserName als GroupName
-            { "UserName", currentUserName }    // currentUserName als UserName
+            { "GroupName", selectedGroupName },
+            { "UserName", currentUserName }
         };
 
                 var content = new FormUrlEncodedContent(postData);
@@ -482,13 +482,13 @@ namespace Dorrorel
                 // Überprüfung der Serverantwort
                 if (response.IsSuccessStatusCode)
                 {
-                    CustomMessageBox.Show($"Added {selectedUserName} to your account.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
+                    CustomMessageBox.Show($"Added {selectedGroupName} to your account.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
                     // Lade die Liste der Gruppen neu
                     ReloadListView();
                 }
                 else
                 {
-                    CustomMessageBox.Show($"Failed to add {selectedUserName} to your account.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
+                    CustomMessageBox.Show($"Failed to add {selectedGroupName} to your account.", "Message", MessageBoxButtons.OK, MessageBoxIcon.None);
                 }
             }
             catch (Exception ex)

@@ -544,10 +544,10 @@ namespace Dorrorel
         private void Back_Click(object sender, EventArgs e)
         {
             this.Hide();
-            World world2 = new World(this.Username, encryptionPassword);
-            world2.LoadProfilImage(this.Username);
-            world2.BannerLoad(this.Username);
-            world2.Show();
+            World world = new World(this.Username, encryptionPassword);
+            world.LoadProfilImage(this.Username);
+            world.BannerLoad(this.Username);
+            world.Show();
         }
         private void DeleteUsernameFromConfig(string username)
         {

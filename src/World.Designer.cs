@@ -332,7 +332,7 @@ namespace Dorrorel
             SendRichTextBox.Size = new System.Drawing.Size(795, 79);
             SendRichTextBox.TabIndex = 0;
             SendRichTextBox.Text = "";
-            SendRichTextBox.KeyPress += SendTextBox_KeyPress;
+            SendRichTextBox.KeyPress += SendRichTextBox_KeyPress;
             // 
             // ProgressBar
             // 

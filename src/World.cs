@@ -28,7 +28,7 @@ namespace Dorrorel
         public string userName;
         private ListViewItem selectedNode;
 
-        private Timer messageTimer2;
+        private Timer messageTimer;
 
         private MessageHelper messageHelper;
 
@@ -49,7 +49,7 @@ namespace Dorrorel
             this.encryptionPassword = encryptionPassword;
             UserNameTEXT.Text = name;
             ListViewManager = new ListViewManager(FamilyListView, FriendsListView, ActiveATMListView);
-            messageTimer2 = new Timer
+            messageTimer = new Timer
             {
                 Interval = 5000 // 5 Sekunden
             };
@@ -57,8 +57,8 @@ namespace Dorrorel
             ListViewManager.LoadFriendsAndRequests(FriendsListView, userName); // Load friends
             ListViewManager.LoadFamilyAndRequests(FamilyListView, userName); // Load family
 
-            FriendsListView.MouseClick += FriendsListView2_MouseClick; // Event handler for mouse click
-            FamilyListView.MouseClick += FamilyListView2_MouseClick;
+            FriendsListView.MouseClick += FriendsListView_MouseClick; // Event handler for mouse click
+            FamilyListView.MouseClick += FamilyListView_MouseClick;
             FriendsListView.ContextMenuStrip = new ContextMenuStrip();
             FriendsListView.ContextMenuStrip.Items.Add("Delete friend", null, DeleteFriend_Click);
             FamilyListView.ContextMenuStrip = new ContextMenuStrip();
@@ -67,7 +67,7 @@ namespace Dorrorel
             ProgressBar.MarqueeAnimationSpeed = 30;
             ProgressBar.Visible = false; // Hide it initially
             FormHelper.RegisterFormClosedEvent(this);
-            messageTimer2.Start();
+            messageTimer.Start();
             if (!string.IsNullOrEmpty(lastSelectedFriendName))
             {
                 SetFocusOnFriend(lastSelectedFriendName);
@@ -293,8 +293,8 @@ namespace Dorrorel
                 await messageHelper.HandleSendButtonClick();
 
                 // Timer neu starten
-                messageTimer2.Stop();
-                messageTimer2.Start();
+                messageTimer.Stop();
+                messageTimer.Start();
 
                 // Nach dem Senden der Nachricht bleibt der Fokus erhalten.
                 // Der Benutzer kann direkt weiterhin seine Freunde anklicken.
@@ -349,7 +349,7 @@ namespace Dorrorel
             GroupsWindow.Show();
         }
 
-        private void SendTextBox_KeyPress(object sender, KeyPressEventArgs e)
+        private void SendRichTextBox_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Prüfen ob die eingegebene Taste die Enter-Taste war
             if (e.KeyChar == (char)13)
@@ -888,7 +888,7 @@ namespace Dorrorel
                 selectedNode = item; // Speichere das ausgewählte Listenelement
 
                 await messageHelper.LoadMessagesFromWorld(this.phpUrl, selectedRecipient, checkForNewMessages);
-                messageTimer2.Start();
+                messageTimer.Start();
                 ListViewManager.UpdateYouGotMailStatus(selectedRecipient, userName);
 
                 lastSelectedFriendName = selectedRecipient; // Speichern des letzten Namens
@@ -918,7 +918,7 @@ namespace Dorrorel
             }
         }
 
-        private void FriendsListView2_MouseClick(object sender, MouseEventArgs e)
+        private void FriendsListView_MouseClick(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -932,7 +932,7 @@ namespace Dorrorel
             }
         }
 
-        private void FamilyListView2_MouseClick(object sender, MouseEventArgs e)
+        private void FamilyListView_MouseClick(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
