@@ -188,7 +188,7 @@ namespace Dorrorel
 
         private void SendRichTextBox_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 e.Handled = true;
                 SendButton_Click(sender, e);

@@ -271,7 +271,7 @@ namespace Dorrorel
         private void FriendsEmail_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Prüfen ob die eingegebene Taste die Enter-Taste war
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 e.Handled = true; // Verhindert, dass das Enter-Geräusch abgespielt wird
                 InviteButton.PerformClick();
@@ -352,7 +352,7 @@ namespace Dorrorel
         private void SendRichTextBox_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Prüfen ob die eingegebene Taste die Enter-Taste war
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 e.Handled = true; // Verhindert, dass das Enter-Geräusch abgespielt wird
                 SendButton_Click(sender, e);
