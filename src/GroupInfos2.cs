@@ -488,8 +488,7 @@ namespace Dorrorel
 				return null;
 			}
 			string base64Image = Convert.ToBase64String(imageBytes);
-			string encryptedImage = EncryptionHelper.EncryptString(base64Image, encryptionPassword);
-			return encryptedImage;
+			return EncryptionHelper.EncryptString(base64Image, encryptionPassword);
 		}
 
 		private byte[] DecryptImage(string encryptedImage)

@@ -484,10 +484,8 @@ namespace Dorrorel
             try
             {
                 string response = await httpClient.GetStringAsync("https://www.groupportal.example/GetGroups.php?userName=" + Uri.EscapeDataString(userName));
-                var converterKey = "member";
-
                 JsonSerializerSettings settings = new JsonSerializerSettings();
-                settings.Converters.Add(new MemberResponseConverter(converterKey));
+                settings.Converters.Add(new MemberResponseConverter("member"));
 
                 return JsonConvert.DeserializeObject<Data>(response, settings);
             }

@@ -430,13 +430,10 @@ namespace Dorrorel
                     return;
                 }
 
-                int imageEnd = endOfImage;
-
                 // Everything from \pict up to and including the eighth '}' becomes the placeholder
                 // plus one '}'. The '{' before \pict is kept and the added '}' closes it, so the
                 // braces stay balanced as long as the picture group ends at that brace.
-                string updatedRtf = rtfContent.Substring(0, pictStart) + imageIdText + "}" + rtfContent.Substring(imageEnd);
-                rtfContent = updatedRtf;  // Update the original string reference
+                rtfContent = rtfContent.Substring(0, pictStart) + imageIdText + "}" + rtfContent.Substring(endOfImage);
             }
             catch (Exception ex)
             {

@@ -206,9 +206,8 @@ namespace Dorrorel
                 string url = $"https://www.groupservice.example/GetGroups.php?userName={Uri.EscapeDataString(userName)}";
                 string response = await httpClient.GetStringAsync(url);
 
-                string converterKey = "member";
                 var settings = new JsonSerializerSettings();
-                settings.Converters.Add(new MemberResponseConverter(converterKey));
+                settings.Converters.Add(new MemberResponseConverter("member"));
 
                 return JsonConvert.DeserializeObject<Data>(response, settings);
             }
@@ -528,9 +527,8 @@ namespace Dorrorel
                         {
                             Image groupImage = new Bitmap(image);
                             // Add the group image to the SmallImageList under the group name
-                            string groupName = selectedGroupName;
-                            SearchResultsListView.SmallImageList.Images.RemoveByKey(groupName);
-                            SearchResultsListView.SmallImageList.Images.Add(groupName, groupImage);
+                            SearchResultsListView.SmallImageList.Images.RemoveByKey(selectedGroupName);
+                            SearchResultsListView.SmallImageList.Images.Add(selectedGroupName, groupImage);
                         }
                     }
                 }
@@ -648,8 +646,7 @@ namespace Dorrorel
                 if (response.IsSuccessStatusCode)
                 {
                     // Antworte im JSON-Format, dann konvertiere sie in `GroupResponse`
-                    var result = await response.Content.ReadFromJsonAsync<GroupResponse>();
-                    return result;
+                    return await response.Content.ReadFromJsonAsync<GroupResponse>();
                 }
 
                 return new GroupResponse { status = "Error", message = "Unable to contact the server." };

@@ -127,9 +127,8 @@ namespace Dorrorel
             {
                 if (worldInstance.selectedRecipient != null && !string.IsNullOrEmpty(worldInstance.selectedRecipient))
                 {
-                    // The returned list is not used, because LoadNewMessages renders the messages
-                    // itself.
-                    List<JObject> newMessages = await LoadNewMessages("https://www.chat-server.example/GetNewMessages.php", worldInstance.selectedRecipient);
+                    // LoadNewMessages renders the messages itself.
+                    await LoadNewMessages("https://www.chat-server.example/GetNewMessages.php", worldInstance.selectedRecipient);
                 }
                 else
                 {
@@ -571,8 +570,7 @@ namespace Dorrorel
                 // Everything from "\pict" up to and including the eighth "}" after it is cut out
                 // and replaced by the marker plus one "}". For example, a run "\pict ... }}}}}}}}"
                 // becomes "[IMAGE_ID_3]}".
-                string newRtfContent = rtfContent.Substring(0, pictIndex) + imageIdText + "}" + rtfContent.Substring(endOfImageIndex);
-                rtfContent = newRtfContent;
+                rtfContent = rtfContent.Substring(0, pictIndex) + imageIdText + "}" + rtfContent.Substring(endOfImageIndex);
 
             }
             catch (Exception ex)

@@ -481,8 +481,7 @@ namespace Dorrorel
                 return null;
             }
 
-            string encryptedImage = EncryptionHelper.EncryptString(Convert.ToBase64String(imageBytes), encryptionPassword);
-            return encryptedImage;
+            return EncryptionHelper.EncryptString(Convert.ToBase64String(imageBytes), encryptionPassword);
         }
         private byte[] DecryptImage(string encryptedImage)
         {

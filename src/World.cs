@@ -559,9 +559,7 @@ namespace Dorrorel
             string base64String = Convert.ToBase64String(imageBytes);
 
             // Umschließe den Base64-String mit Ihrer Verschlüsselung
-            string encryptedString = EncryptionHelper.EncryptString(base64String, encryptionPassword);
-
-            return encryptedString;
+            return EncryptionHelper.EncryptString(base64String, encryptionPassword);
         }
 
         private byte[] DecryptImage(string encryptedImage)
@@ -711,7 +709,6 @@ namespace Dorrorel
                 var responseString = await response.Content.ReadAsStringAsync();
                 if (responseString == "Success")
                 {
-                    string action = result == DialogResult.Yes ? "accepted" : "declined";
                     ListViewManager.LoadFriendsAndRequests(FriendsListView, userName);
 
                     ActiveATMListView.Items.Clear();
@@ -754,7 +751,6 @@ namespace Dorrorel
                 var responseString = await response.Content.ReadAsStringAsync();
                 if (responseString == "Success")
                 {
-                    string action = result == DialogResult.Yes ? "accepted" : "declined";
                     ListViewManager.LoadFamilyAndRequests(FamilyListView, userName);
 
                     ActiveATMListView.Items.Clear();
