@@ -1,5 +1,5 @@
 // Stand-in for the messenger's PHP backend, which cannot be had. It serves every path the client
-// calls (shared/endpoints.md) on one host, keeps users, friends, requests, messages, pictures,
+// calls on one host, keeps users, friends, requests, messages, pictures,
 // profiles and groups in memory, and reads the users to log in as from seed.json.
 // Usage: DorrorelServer <certificate.pem> <key.pem> [seed.json]  (listens on 127.0.0.1:443)
 using System.Net;
