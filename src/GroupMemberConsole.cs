@@ -642,7 +642,7 @@ namespace Dorrorel
             }
         }
 
-        public async Task BannerLoadForMember(string Name)
+        public async Task BannerLoadForMember(string name)
         {
             string phpUrl = "https://www.groupportal.example/BannerLoad.php";
 
@@ -650,7 +650,7 @@ namespace Dorrorel
             {
                 var postData = new NameValueCollection
         {
-            { "Name", Name }
+            { "Name", name }
         };
 
                 var content = new FormUrlEncodedContent(postData.AllKeys.Select(key => new KeyValuePair<string, string>(key, postData[key])));
