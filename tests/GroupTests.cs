@@ -233,7 +233,7 @@ namespace Dorrorel.Tests
                 Ui.Click(settings, "DeleteGroupButton_Click");
                 await Ui.Until(() => Ui.Dialogs.Any(d => d.Contains("Group deleted successfully")), "group deleted");
                 Assert.DoesNotContain("WesHall", await Ui.Server.GetStringAsync("https://www.groupportal.example/GetGroups.php?userName=wes"));
-                Assert.NotNull(Ui.Open<Groups>());
+                await Ui.Until(() => Ui.Open<Groups>() != null, "groups window back after the deletion");
             });
         }
     }
